@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Pushback : MonoBehaviour {
+
+	void Start ()
+    {
+	
+	}
+	
+	void Update ()
+    {
+	
+	}
+}
