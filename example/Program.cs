@@ -25,7 +25,6 @@ public static class Program
         SceneManager.LoadScene("Room");
     }
 
-    // Plays a line of input and shows the screen.
     public static string Step(string line)
     {
         string[] p = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);

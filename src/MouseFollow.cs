@@ -22,7 +22,7 @@ public class MouseFollow : MonoBehaviour
     {
         Vector3 dir = Input.mousePosition - cam.WorldToScreenPoint(transform.position);
         float angle = Mathf.Atan2(dir.y, dir.x);
-        float deg = 57.29578f * angle;
+        float deg = Mathf.Rad2Deg * angle;
 
         // Rotates by the change since last frame, so the scene's starting rotation stays as an
         // offset.

@@ -20,8 +20,13 @@ public enum KeyCode { R }
 
 public enum ForceMode2D { Force, Impulse }
 
-public static class VectorExtensions
+public static class Extensions
 {
+    extension(MathF)
+    {
+        public static float Rad2Deg => 57.29578f;
+    }
+
     extension(Vector3 v)
     {
         public float x => v.X;
